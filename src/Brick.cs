@@ -129,6 +129,8 @@ public class Brick : MonoBehaviour
     /// </summary>
     private void OnCollisionEnter2D(Collision2D col)
     {
+        // Free up the node to spawn another block
+        Singleton<ProceduralGeneration>.Instance.FreeUpTile(this);
 
         // Play the impact sound if no element is present
         if (MyElement == Element.None)
@@ -149,9 +151,6 @@ public class Brick : MonoBehaviour
                 Singleton<ProceduralGeneration>.Instance.SpawnBlocks();
             }
         }
-
-        // Free up the node to spawn another block
-        Singleton<ProceduralGeneration>.Instance.FreeUpTile(this);
 
         // Reset the block as a fresh normal block
         SetElement(Element.None);

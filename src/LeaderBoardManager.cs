@@ -80,12 +80,12 @@ public class LeaderBoardManager : Singleton<LeaderBoardManager>
         }
 
 
-        // Positions 1 to 3 index HighscoreSounds directly, so it needs at least 4 entries.
+        // Positions 1 to 3 play HighscoreSounds 0 to 2.
         if (MySessionPosition <= 3)
         {
-            PlaySoundDelayed(HighscoreSounds[MySessionPosition], delayCount);
+            PlaySoundDelayed(HighscoreSounds[MySessionPosition - 1], delayCount);
 
-            delayCount += HighscoreSounds[MySessionPosition].length + 0.2f;
+            delayCount += HighscoreSounds[MySessionPosition - 1].length + 0.2f;
         }
 
         if(!test)
@@ -143,9 +143,9 @@ public class LeaderBoardManager : Singleton<LeaderBoardManager>
 
 
         _scores.Add(score);
-        // Ascending sort, so position counts from the lowest score; e.g. scores 2,5,9 with new 5
-        // give 2,5,5,9 and position 3.
-        _scores.Sort();
+        // Descending sort, so position 1 is the highest score; e.g. scores 2,5,9 with new 5 give
+        // 9,5,5,2 and position 3.
+        _scores.Sort((a, b) => b.CompareTo(a));
 
         SaveScore();
 

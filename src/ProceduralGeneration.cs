@@ -170,9 +170,8 @@ public class ProceduralGeneration : Singleton<ProceduralGeneration>
             
             Singleton<GameManager>.Instance.AddActiveElement(brick);
 
-            // Integer Range excludes 4, so only Fire, Ground and Water are chosen; Air never
-            // spawns.
-            int i = UnityEngine.Random.Range(1, 4);
+            // Integer Range excludes its max, so 5 lets Fire, Ground, Water and Air be chosen.
+            int i = UnityEngine.Random.Range(1, 5);
 
             brick.Spawn((Brick.Element)i, nodeList[rand]);
 

@@ -108,6 +108,23 @@ public class GameTests
     }
 
     [Fact]
+    public void BreakingTheElementalBrickFirstBringsANewOneOfAnyElement()
+    {
+        Start("Pong", "");
+        HashSet<Brick.Element> seen = new HashSet<Brick.Element>();
+
+        for (int i = 0; i < 200 && seen.Count < 4; i++)
+        {
+            Brick elemental = Bricks().Single(b => b.MyElement != Brick.Element.None);
+            seen.Add(elemental.MyElement);
+            Play("hit " + elemental.transform.parent.name);
+            Assert.Contains(Bricks(), b => b.MyElement != Brick.Element.None);
+        }
+
+        Assert.Equal(4, seen.Count);
+    }
+
+    [Fact]
     public void TheFifthDroppedBallSavesTheScoreAndLoadsLeaderboards()
     {
         PlayerPrefs.SetInt("Score", -1);
@@ -120,18 +137,20 @@ public class GameTests
         Assert.Equal(0, PlayerPrefs.GetInt("Score"));
     }
 
-    [Fact]
-    public void LeaderboardsRanksAndSavesTheScoreAnnouncesItThenGoesBackToBuffer()
+    [Theory]
+    [InlineData(12, "first_place", "12,9,5,2")]
+    [InlineData(5, "third_place", "9,5,5,2")]
+    public void LeaderboardsRanksAndSavesTheScoreAnnouncesItThenGoesBackToBuffer(int score, string place, string saved)
     {
         PlayerPrefs.SetString("Leaderboard", "2,5,9");
-        PlayerPrefs.SetInt("Score", 12);
+        PlayerPrefs.SetInt("Score", score);
 
-        List<string> clips = Clips(Start("Leaderboards", "wait 10"));
+        string output = Start("Leaderboards", "wait 10");
 
-        Assert.Equal(new[] { "game_over", "five_points" }, clips.Take(2));
-        Assert.Equal("welcome", clips.Last());
+        Assert.Equal(new[] { "game_over", "five_points", place, "welcome" }, Clips(output));
+        Assert.DoesNotContain("Exception", output);
         Assert.Equal("Buffer", Application.loadedLevelName);
-        Assert.Contains("12", PlayerPrefs.GetString("Leaderboard").Split(','));
+        Assert.Equal(saved, PlayerPrefs.GetString("Leaderboard"));
     }
 
     [Fact]
