@@ -58,7 +58,7 @@ public static class Program
                 for (int i = 0; i < Math.Round(float.Parse(words[1], CultureInfo.InvariantCulture) / Time.deltaTime); i++)
                     Engine.Frame();
                 break;
-            case "look": Look(); Engine.Frame(); break;
+            case "look": Engine.Frame(); Look(); break;
             case "": Engine.Frame(); break;
             default: Console.WriteLine("Lines: left, right, space, click, key, hit NAME, wait SECONDS, look, or an empty line"); break;
         }
@@ -70,18 +70,13 @@ public static class Program
     private static void Hit(string name)
     {
         Ball ball = Object.FindObjectOfType<Ball>();
-        Transform hit = Object.FindObjectsOfType<Transform>().FirstOrDefault(t => t.name == name);
-        Brick brick = Object.FindObjectsOfType<Brick>().FirstOrDefault(b => b.transform.parent == hit);
-        if (ball == null || hit == null)
+        Transform named = Object.FindObjectsOfType<Transform>().FirstOrDefault(t => t.name == name);
+        GameObject other = name.StartsWith("map_tile_")
+            ? Object.FindObjectsOfType<Brick>().FirstOrDefault(b => b.transform.parent == named)?.gameObject
+            : named?.gameObject;
+        if (ball == null || other == null)
         {
-            Console.WriteLine("Nothing named {0} for the ball to hit", name);
-            return;
-        }
-
-        GameObject other = hit.name.StartsWith("map_tile_") ? brick?.gameObject : hit.gameObject;
-        if (other == null)
-        {
-            Console.WriteLine("No brick on {0}", name);
+            Console.WriteLine("Nothing at {0} for the ball to hit", name);
             return;
         }
 
