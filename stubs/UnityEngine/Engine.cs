@@ -119,7 +119,7 @@ namespace UnityEngine
                 Guard(() => method.Invoke(component, method.GetParameters().Length == 0 ? null : new[] { argument }) == null);
         }
 
-        private static IEnumerable<Component> Live()
+        internal static IEnumerable<Component> Live()
         {
             return Objects.Where(o => o.Active).SelectMany(o => o.Components);
         }

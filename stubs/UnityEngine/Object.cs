@@ -46,7 +46,7 @@ namespace UnityEngine
         /// </summary>
         public static T[] FindObjectsOfType<T>() where T : Object
         {
-            return Engine.Objects.Where(o => o.Active).SelectMany(o => o.Components).OfType<T>().ToArray();
+            return Engine.Live().OfType<T>().ToArray();
         }
 
         public static T FindObjectOfType<T>() where T : Object
